@@ -1,0 +1,9 @@
+namespace GiftList.DTO
+{
+    public class LoginDTO
+    {
+        public string username;
+        public string password;
+        public int userKey;
+    }
+}

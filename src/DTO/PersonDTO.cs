@@ -1,0 +1,7 @@
+namespace GiftList.DTO
+{
+    public class PersonDTO
+    {
+        public string personName;
+    }
+}
