@@ -6,7 +6,7 @@ cd "$(dirname "$0")"
 
 if ! command -v pg_lsclusters >/dev/null || [ -z "$(pg_lsclusters -h)" ]; then
     apt-get update
-    apt-get install -y postgresql
+    DEBIAN_FRONTEND=noninteractive apt-get install -y postgresql
 fi
 read -r version cluster _ < <(pg_lsclusters -h | head -n 1)
 pg_ctlcluster "$version" "$cluster" status >/dev/null || pg_ctlcluster "$version" "$cluster" start
