@@ -139,15 +139,13 @@ namespace GiftList
             MessageLabel.Content = "";
 
             //Test conditions
-            if (PersonComboBox.SelectedIndex + 1 == credential.userKey && CategoryComboBox.SelectedIndex != 17 && ItemNameTextBox != null)
+            if (PersonComboBox.SelectedIndex + 1 == credential.userKey && CategoryComboBox.SelectedIndex != 17 && ItemNameTextBox.Text != ""
+                && decimal.TryParse(ItemPriceTextBox.Text, out itemPrice))
             {
                 //Setting up item
                 newItem.personID = PersonComboBox.SelectedIndex + 1;
                 newItem.categoryID = CategoryComboBox.SelectedIndex + 1;
                 newItem.itemName = ItemNameTextBox.Text;
-                // If the price fails to parse, TryParse leaves 0, so the item is stored with a
-                // price of 0 instead of the add being refused.
-                decimal.TryParse(ItemPriceTextBox.Text, out itemPrice);
                 newItem.itemPrice = itemPrice;
                 newItem.description = ItemDescriptionTextBox.Text;
 
@@ -169,7 +167,7 @@ namespace GiftList
             else
             {
                 MessageLabel.Foreground = Brushes.Red;
-                MessageLabel.Content = "Failed to add item, please check person and category fields.";
+                MessageLabel.Content = "Failed to add item, please check person, category, item name, and price fields.";
             }
         }
 
@@ -181,7 +179,7 @@ namespace GiftList
             MessageLabel.Content = "";
 
             //Test conditions
-            if (PersonComboBox.SelectedIndex + 1 == credential.userKey && ItemNameTextBox != null)
+            if (PersonComboBox.SelectedIndex + 1 == credential.userKey && ItemNameTextBox.Text != "")
             {
                 //Setting up item
                 removedItem.personID = PersonComboBox.SelectedIndex + 1;
