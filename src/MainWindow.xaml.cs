@@ -115,7 +115,7 @@ namespace GiftList
                 double maxMoney;
                 // An empty or unparsable max price falls back to 99999, so that field never
                 // restricts the results by itself.
-                if (PriceComboBox.Text == "" || !Double.TryParse(PriceComboBox.Text, out maxMoney))
+                if (MaxPriceTextBox.Text == "" || !Double.TryParse(MaxPriceTextBox.Text, out maxMoney))
                     criteria.maxMoney = 99999;
                 else
                     criteria.maxMoney = maxMoney;
